@@ -20,6 +20,7 @@ public static class Engine {
 		Time.time = 0;
 		Time.timeScale = 1;
 		quit = false;
+		held = before = new();
 		Load(buildIndex);
 	}
 	public static void Run(int frames, params KeyCode[] keys) {
