@@ -7,6 +7,7 @@ public class Player : MonoBehaviour {
 	float speed = 4f;
 	float jumpForce = 12f;
 	bool canJump = false;
+	bool jumpPressed;
 	[SerializeField] public Animator anim;
 	[SerializeField] private LayerMask groundLayer;
 	float dashRange = 12f;
@@ -40,6 +41,7 @@ public class Player : MonoBehaviour {
     private void InputAndCalculations()
     {
         xMov = Input.GetAxisRaw("Horizontal");
+        jumpPressed |= Input.GetKeyDown(KeyCode.UpArrow);
         if (xMov > 0)
         {
             transform.rotation = Quaternion.Euler(0, 0, 0);
@@ -80,10 +82,11 @@ public class Player : MonoBehaviour {
 			canJump = false;
         }
 
-		if(Input.GetKeyDown(KeyCode.UpArrow) && canJump){
+		if(jumpPressed && canJump){
 			canJump = false;
 			rb.velocity = Vector2.up * jumpForce;
 		}
+		jumpPressed = false;
 	}
 
 	public void Dash()

@@ -31,11 +31,11 @@ public class GameTests {
 		var body = player.GetComponent<Rigidbody2D>();
 		Engine.Run(5);
 		float ground = player.transform.position.y;
-		Engine.Run(1, KeyCode.UpArrow);
+		Engine.Run(2, KeyCode.UpArrow);
 		Assert.Equal(12 - 9.81f * 0.02f, body.velocity.y, 3);
 		Engine.Run(20);
 		float speed = body.velocity.y;
-		Engine.Run(1, KeyCode.UpArrow);
+		Engine.Run(2, KeyCode.UpArrow);
 		Assert.True(body.velocity.y < speed);
 		Engine.Run(150);
 		Assert.Equal(ground, player.transform.position.y, 3);
