@@ -43,7 +43,7 @@ public abstract class Enemy : MonoBehaviour {
 		// is still within range.
 		if(distanceFromPlayer > 3 && startChasing == true && exitCombat == false) {
 			exitCombat = true;
-			StartCoroutine(ExistCombatCD());
+			StartCoroutine(ExitCombatCD());
 		}
 	}
 	protected void FlyToPlayer() {
@@ -59,7 +59,7 @@ public abstract class Enemy : MonoBehaviour {
 		}
 		if(distanceFromPlayer > 3 && startChasing == true && exitCombat == false) {
 			exitCombat = true;
-			StartCoroutine(ExistCombatCD());
+			StartCoroutine(ExitCombatCD());
 		}
 	}
 	protected void Jump() {
@@ -74,7 +74,7 @@ public abstract class Enemy : MonoBehaviour {
 		yield return new WaitForSeconds(4f);
 		canJump = true;
 	}
-	IEnumerator ExistCombatCD() {
+	IEnumerator ExitCombatCD() {
         yield return new WaitForSeconds(3f);
         startChasing = false;
 		exitCombat = false;
