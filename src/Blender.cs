@@ -5,7 +5,7 @@ public class Blender : MonoBehaviour {
 	private void OnTriggerEnter2D(Collider2D collision) {
 		// Anything tagged fruit is destroyed, leaving a splash effect where it was.
 		if(collision.transform.tag == "fruit") {
-			GameObject effect = Instantiate(splathEffect, collision.transform.position, Quaternion.identity);
+			Instantiate(splathEffect, collision.transform.position, Quaternion.identity);
 			Destroy(collision.gameObject);
 		}
 	}

@@ -21,7 +21,7 @@ public class Gun : MonoBehaviour {
 			canShoot = false;
 			serum--;
 			StartCoroutine(CDNextShot());
-			GameObject b = Instantiate(bullet, barrel.position, barrel.rotation);
+			Instantiate(bullet, barrel.position, barrel.rotation);
 			
 
         }
